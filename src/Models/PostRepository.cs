@@ -98,7 +98,7 @@ namespace DralaTec.Models
             {
                 Post p = (from x in de.Posts where x.Id == post.Id select x).First();
                 p.postcontent = post.postcontent;
-                de.Entry(p).State = System.Data.EntityState.Modified;
+                de.Entry(p).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 de.SaveChanges();
                
                 return true;

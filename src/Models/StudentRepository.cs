@@ -24,7 +24,7 @@ namespace DralaTec.Models
             }
             catch (Exception)
             {
-                if (student.username.Equals("empty") || student.password.Equals("empty"))
+                if (String.IsNullOrEmpty(student.username) || String.IsNullOrEmpty(student.password) || student.username.Equals("empty") || student.password.Equals("empty"))
                 {
                     return false;
                 }
@@ -78,7 +78,7 @@ namespace DralaTec.Models
                 s.img = std.img;
                 
 
-                de.Entry(s).State = System.Data.EntityState.Modified;
+                de.Entry(s).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 de.SaveChanges();
                 userlog = s;
                 return true;

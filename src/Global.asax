@@ -1,0 +1,1 @@
+<%@ Application Inherits="DralaTec.MvcApplication" Language="C#" %>

@@ -1,0 +1,19 @@
+using System.Web.Http;
+using System.Web.Mvc;
+using System.Web.Routing;
+using DralaTec.Models;
+
+namespace DralaTec
+{
+    public class MvcApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            WebApiConfig.Register(GlobalConfiguration.Configuration);
+            FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
+            RouteConfig.RegisterRoutes(RouteTable.Routes);
+            using (var de = new SocialClubDbEntities1())
+                de.Database.EnsureCreated();
+        }
+    }
+}
