@@ -40,6 +40,14 @@ namespace DralaTec.Tests
             return std;
         }
 
+        // A new group created by a student through GroupRepository.AddGroup.
+        public static Group NewGroup(Student creator)
+        {
+            var group = new Group { title = "g" + Guid.NewGuid().ToString("N"), creator = creator.Id };
+            Assert.True(new GroupRepository().AddGroup(group));
+            return group;
+        }
+
         public static void AssertRedirect(ActionResult result, string action, string controller)
         {
             var redirect = Assert.IsType<RedirectToRouteResult>(result);
