@@ -26,7 +26,9 @@ namespace DralaTec.Tests
             var taken = Site.SignUp();
             var std = new Student { username = "n" + taken.username, password = "pw", rollnumber = "n" + taken.rollnumber, email = "n" + taken.email };
             Site.AssertRedirect(Students(new Site.Session()).SignUp(std, null), "Index", "Home");
-            Assert.Equal("user", new SocialClubDbEntities1().Students.Single(x => x.username == std.username).type);
+            var stored = new SocialClubDbEntities1().Students.Single(x => x.username == std.username);
+            Assert.Equal("user", stored.type);
+            Assert.NotEqual("pw", stored.password);
 
             var again = new Student { username = taken.username, password = "pw", rollnumber = "x" + taken.rollnumber };
             Assert.NotNull(((ViewResult)Students(new Site.Session()).SignUp(again, null)).ViewBag.Error);
@@ -54,10 +56,15 @@ namespace DralaTec.Tests
         {
             var session = new Site.Session();
             var std = Site.SignUp(session);
+            var same = new Student { username = std.username, password = std.password, email = std.email };
+            Site.AssertRedirect(Students(session).EditProfile(same, null), "UserLogin", "Student");
+            Assert.True(new StudentRepository().LoginVerify(std.username, "pw"));
             var edited = new Student { username = "e" + std.username, password = "new", fullname = "Edited", email = std.email, currsemester = 5 };
             Site.AssertRedirect(Students(session).EditProfile(edited, null), "UserLogin", "Student");
             var saved = new SocialClubDbEntities1().Students.Single(x => x.Id == std.Id);
-            Assert.Equal(new[] { edited.username, "new", "Edited" }, new[] { saved.username, saved.password, saved.fullname });
+            Assert.Equal(new[] { edited.username, "Edited" }, new[] { saved.username, saved.fullname });
+            Assert.NotEqual("new", saved.password);
+            Assert.True(new StudentRepository().LoginVerify(edited.username, "new"));
             Assert.Equal("Edited", ((Student)session["userlog"]).fullname);
         }
 

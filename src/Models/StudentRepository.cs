@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Web;
 
 namespace DralaTec.Models
@@ -30,6 +32,7 @@ namespace DralaTec.Models
                 }
 
                 student.type = "user";
+                student.password = HashPassword(student.password);
                 de.Students.Add(student);
                 de.SaveChanges();
                 return true;
@@ -44,10 +47,10 @@ namespace DralaTec.Models
             try
             {
                 var query = from x in de.Students
-                            where x.username == username && x.password == passwd
+                            where x.username == username
                             select x;
 
-                Student s = query.First();
+                Student s = query.AsEnumerable().First(x => CheckPassword(passwd, x.password));
                 userlog = new Student();
                 userlog = s;
                 return true;
@@ -68,8 +71,10 @@ namespace DralaTec.Models
                             select x;
 
                 Student s = query.First();
+                if (de.Students.Any(x => x.Id != s.Id && (x.username == std.username || x.email == std.email)))
+                    return false;
                 s.username = std.username;
-                s.password = std.password;
+                s.password = std.password == s.password ? s.password : HashPassword(std.password);
                 s.address = std.address;
                 s.contact = std.contact;
                 s.email = std.email;
@@ -121,10 +126,10 @@ namespace DralaTec.Models
             try
             {
                 var query = from x in de.Students
-                             where x.username == username && x.password == passwd
+                             where x.username == username
                              select x;
 
-                Student s = query.First();
+                Student s = query.AsEnumerable().First(x => CheckPassword(passwd, x.password));
                 return true;
             }
             catch (Exception )
@@ -174,7 +179,7 @@ namespace DralaTec.Models
                     s.email = "admin@club.example";
                     s.fullname = "Site Administrator";
                     s.img = "admin.jpg";
-                    s.password = "CHANGE_ME";
+                    s.password = HashPassword(ConfigurationManager.AppSettings["AdminPassword"]);
                     s.rollnumber = "admin001";
                     s.type = "admin";
                     de.Students.Add(s);
@@ -189,5 +194,18 @@ namespace DralaTec.Models
          
         }
 
+        // A password is stored as its PBKDF2 hash with a random salt: "salt:hash", both in Base64.
+        private static string HashPassword(String password)
+        {
+            using (var kdf = new Rfc2898DeriveBytes(password, 16, 10000, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(kdf.Salt) + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+        }
+
+        private static bool CheckPassword(String password, String stored)
+        {
+            String salt = stored.Split(':')[0];
+            using (var kdf = new Rfc2898DeriveBytes(password, Convert.FromBase64String(salt), 10000, HashAlgorithmName.SHA256))
+                return stored == salt + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+        }
     }
 }
