@@ -25,6 +25,7 @@ namespace DralaTec.Tests
             var session = new Site.Session();
             Site.SignUp(session);
             string title = "Chess " + System.Guid.NewGuid();
+            Site.AssertRedirect(Groups(new Site.Session()).AddGroup(new Group { title = title }), "Index", "Home");
             Groups(session).AddGroup(new Group { title = title });
             Assert.NotNull(session["group_created"]);
             Groups(session).AddGroup(new Group { title = title });
@@ -38,6 +39,7 @@ namespace DralaTec.Tests
             var group = Site.NewGroup(Site.SignUp());
             var session = new Site.Session();
             var std = Site.SignUp(session);
+            Site.AssertRedirect(Groups(new Site.Session()).JoinIt(new Group { Id = group.Id, title = group.title }), "Index", "Home");
             Assert.Equal("JoinGroup", ((ViewResult)Groups(session).JoinIt(new Group { Id = group.Id, title = group.title })).ViewName);
             Assert.NotNull(session["join"]);
             Assert.True(new SocialClubDbEntities1().Group_Members.Any(x => x.group_id == group.Id && x.user_id == std.Id));
@@ -64,7 +66,11 @@ namespace DralaTec.Tests
             var post = new Post();
             new PostRepository().CreatePost(post, group, std);
             new CommentRepository().AddComment(new Comment(), post.Id, std.Id);
-            Site.AssertRedirect(Groups(new Site.Session()).DeleteGroup(new Group { Id = group.Id }), "ViewGroups", "Group");
+            var session = new Site.Session();
+            Site.SignUp(session);
+            Site.AssertRedirect(Groups(session).DeleteGroup(new Group { Id = group.Id }), "Index", "Home");
+            session["isAdmin"] = "ad";
+            Site.AssertRedirect(Groups(session).DeleteGroup(new Group { Id = group.Id }), "ViewGroups", "Group");
             var de = new SocialClubDbEntities1();
             Assert.False(de.Groups.Any(x => x.Id == group.Id) || de.Posts.Any(x => x.Id == post.Id) || de.Comments.Any(x => x.postid == post.Id) || de.Group_Members.Any(x => x.group_id == group.Id));
         }
@@ -77,6 +83,11 @@ namespace DralaTec.Tests
             var post = new Post { postcontent = "before" };
             new PostRepository().CreatePost(post, Site.NewGroup(std), std);
             Posts(session).EditPost(new Post { Id = post.Id, postcontent = "after" });
+            var other = new Site.Session();
+            Site.SignUp(other);
+            Posts(other).EditPost(new Post { Id = post.Id, postcontent = "other" });
+            Posts(other).RemovePost(post.Id);
+            Posts(new Site.Session()).AddLike(post.Id);
             Assert.Equal("after", new SocialClubDbEntities1().Posts.Single(x => x.Id == post.Id).postcontent);
 
             Posts(session).AddLike(post.Id);
@@ -99,6 +110,7 @@ namespace DralaTec.Tests
             var post = new Post();
             new PostRepository().CreatePost(post, Site.NewGroup(std), std);
             Site.AssertRedirect(Posts(session).AddComment(new Comment { comment1 = "nice" }, post.Id), "AddComment", "Comment");
+            Site.AssertRedirect(Site.Join(new CommentController(new CommentRepository()), new Site.Session()).AddComment(), "ShowGroups", "Group");
             var comments = Site.Join(new CommentController(new CommentRepository()), session);
             Site.AssertRedirect(comments.AddComment(), "VisitedGroup", "Post");
             var stored = new SocialClubDbEntities1().Comments.Single(x => x.postid == post.Id);
@@ -106,6 +118,10 @@ namespace DralaTec.Tests
 
             Assert.Equal(stored.Id, ((Comment)((ViewResult)comments.EditComment(stored.Id)).Model).Id);
             comments.UpdateComment(new Comment { Id = stored.Id, comment1 = "edited" });
+            var other = new Site.Session();
+            Site.SignUp(other);
+            Site.Join(new CommentController(new CommentRepository()), other).UpdateComment(new Comment { Id = stored.Id, comment1 = "other" });
+            Site.Join(new CommentController(new CommentRepository()), other).RemoveComment(stored.Id);
             Assert.Equal("edited", new SocialClubDbEntities1().Comments.Single(x => x.Id == stored.Id).comment1);
             Site.AssertRedirect(comments.RemoveComment(stored.Id), "VisitedGroup", "Post");
             Assert.False(new SocialClubDbEntities1().Comments.Any(x => x.Id == stored.Id));

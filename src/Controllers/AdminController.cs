@@ -42,6 +42,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
+            if (Session["login"] == null || Session["isAdmin"] == null)
+                return RedirectToAction("Index", "Home");
             if (repo.DeleteUser(std) == true)
             {
                 Session["s_del"] = null;
@@ -62,6 +64,8 @@ namespace DralaTec.Controllers
         }
         public ActionResult ViewMessages()
         {
+            if (Session["login"] == null || Session["isAdmin"] == null)
+                return RedirectToAction("Index", "Home");
             if (repo.ReadMessage() == true)
             {
                 return View();
@@ -71,6 +75,8 @@ namespace DralaTec.Controllers
         }
         public ActionResult DelPublicMsg(string n, string e, string p, string s, string sb, string m)
         {
+            if (Session["login"] == null || Session["isAdmin"] == null)
+                return RedirectToAction("Index", "Home");
             if (repo.DelPubMsg(n, e, p, s, sb, m) == true)
                 return RedirectToAction("ViewMessages", "Admin");
             else

@@ -18,6 +18,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
+            if (Session["login"] == null || Session["post_id"] == null)
+                return RedirectToAction("ShowGroups", "Group");
             Comment cmn = (Comment)Session["a_comment"];
             int id = (int)Session["post_id"];
             Student std_log = (Student)Session["userlog"];
@@ -33,7 +35,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
-            if (repo.RemoveComment(id) == true)
+            Student std = (Student)Session["userlog"];
+            if (Session["login"] != null && de.Comments.Any(x => x.Id == id && x.userid == std.Id) && repo.RemoveComment(id) == true)
                 return RedirectToAction("VisitedGroup", "Post");
             else
                 return RedirectToAction("ShowGroups", "Group");
@@ -63,7 +66,8 @@ namespace DralaTec.Controllers
         {
             if (Session["login"] != null)
             {
-                if (repo.EditComment(comm) == true)
+                Student std = (Student)Session["userlog"];
+                if (de.Comments.Any(x => x.Id == comm.Id && x.userid == std.Id) && repo.EditComment(comm) == true)
                 {
                     return RedirectToAction("VisitedGroup", "Post");
                 }

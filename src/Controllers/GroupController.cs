@@ -30,6 +30,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
+            if (Session["login"] == null)
+                return RedirectToAction("Index", "Home");
             Student std = ( Student)Session["userlog"];
             group.creator = std.Id;
             if (repo.AddGroup(group) == true)
@@ -53,6 +55,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
+            if (Session["login"] == null || Session["isAdmin"] == null)
+                return RedirectToAction("Index", "Home");
             if (repo.RemoveGroup(group) == true)
             {
                 Session["n_del"] = null;
@@ -103,6 +107,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
+            if (Session["login"] == null)
+                return RedirectToAction("Index", "Home");
             Student std = (Student)Session["userlog"];
             if (repo.JoinGroup(group,std) == true)
             {

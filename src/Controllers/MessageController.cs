@@ -40,6 +40,9 @@ namespace DralaTec.Controllers
         }
         public ActionResult SendMsg(Message msg)
         {
+            if (Session["login"] == null)
+                return RedirectToAction("Index", "Home");
+            msg.sentfrom = ((Student)Session["userlog"]).Id;
             string rollnum = Request["rollNumb"];
             if (repo.SendMessage(msg, rollnum) == true)
             {
@@ -61,7 +64,8 @@ namespace DralaTec.Controllers
         {
             Session["f_login"] = null;
             Session["imgcheck"] = null;
-            if (repo.DeleteMsg(id) == true)
+            Student std = (Student)Session["userlog"];
+            if (Session["login"] != null && de.Messages.Any(x => x.Id == id && x.sentto == std.Id) && repo.DeleteMsg(id) == true)
             {
                 return RedirectToAction("ViewInbox", "Message");
             }

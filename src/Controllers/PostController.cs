@@ -48,22 +48,28 @@ namespace DralaTec.Controllers
         [HttpPost]
         public ActionResult EditPost(Post post)
         {
-            repo.EditPost(post);
+            Student std = (Student)Session["userlog"];
+            if (Session["login"] != null && de.Posts.Any(x => x.Id == post.Id && x.creatorid == std.Id))
+                repo.EditPost(post);
             return RedirectToAction("VisitedGroup", "Post");
         }
         public ActionResult RemovePost(int id)
         {
-            repo.RemovePost(id);
+            Student std = (Student)Session["userlog"];
+            if (Session["login"] != null && de.Posts.Any(x => x.Id == id && x.creatorid == std.Id))
+                repo.RemovePost(id);
             return RedirectToAction("VisitedGroup", "Post");
         }
         public ActionResult AddLike(int id)
         {
-            repo.AddLike(id, ((Student)Session["userlog"]).Id);
+            if (Session["login"] != null)
+                repo.AddLike(id, ((Student)Session["userlog"]).Id);
             return RedirectToAction("VisitedGroup", "Post");
         }
         public ActionResult RemoveLike(int id)
         {
-            repo.RemoveLike(id, ((Student)Session["userlog"]).Id);
+            if (Session["login"] != null)
+                repo.RemoveLike(id, ((Student)Session["userlog"]).Id);
             return RedirectToAction("VisitedGroup", "Post");
         }
         [HttpPost]

@@ -41,7 +41,7 @@ namespace DralaTec.Models
 
         public bool JoinGroup(Group group, Student std)
         {
-            if (IsGroup(group.title))
+            if (IsGroup(group.title) && !de.Group_Members.Any(x => x.group_id == group.Id && x.user_id == std.Id))
             {
                 Group_Members gm = new Group_Members();
                 gm.user_id = std.Id;
