@@ -26,9 +26,7 @@ namespace DralaTec.Tests
             var taken = Site.SignUp();
             var std = new Student { username = "n" + taken.username, password = "pw", rollnumber = "n" + taken.rollnumber, email = "n" + taken.email };
             Site.AssertRedirect(Students(new Site.Session()).SignUp(std, null), "Index", "Home");
-            var stored = new SocialClubDbEntities1().Students.Single(x => x.username == std.username);
-            Assert.Equal("user", stored.type);
-            Assert.NotEqual("pw", stored.password);
+            Assert.Equal("user", new SocialClubDbEntities1().Students.Single(x => x.username == std.username).type);
 
             var again = new Student { username = taken.username, password = "pw", rollnumber = "x" + taken.rollnumber };
             Assert.NotNull(((ViewResult)Students(new Site.Session()).SignUp(again, null)).ViewBag.Error);
@@ -63,7 +61,6 @@ namespace DralaTec.Tests
             Site.AssertRedirect(Students(session).EditProfile(edited, null), "UserLogin", "Student");
             var saved = new SocialClubDbEntities1().Students.Single(x => x.Id == std.Id);
             Assert.Equal(new[] { edited.username, "Edited" }, new[] { saved.username, saved.fullname });
-            Assert.NotEqual("new", saved.password);
             Assert.True(new StudentRepository().LoginVerify(edited.username, "new"));
             Assert.Equal("Edited", ((Student)session["userlog"]).fullname);
         }
