@@ -6,9 +6,6 @@ using Microsoft.Web.Infrastructure.DynamicModuleHelper;
 using Ninject;
 using Ninject.Web.Common;
 using DralaTec.Models;
-using System.Security.Cryptography;
-using Microsoft.EntityFrameworkCore;
-using System.Linq.Expressions;
 [assembly: WebActivatorEx.PreApplicationStartMethod(typeof(DralaTec.App_Start.NinjectWebCommon), "Start")]
 [assembly: WebActivatorEx.ApplicationShutdownMethodAttribute(typeof(DralaTec.App_Start.NinjectWebCommon), "Stop")]
 

@@ -16,8 +16,7 @@ namespace DralaTec.Models
             {
                 if (!DoesGroupExist(group.title))
                 {
-                    string x = System.DateTime.Now.ToString();
-                    group.time = x;
+                    group.time = System.DateTime.Now.ToString();
                     de.Groups.Add(group);
                     de.SaveChanges();
 
@@ -59,21 +58,17 @@ namespace DralaTec.Models
             {
                 Group sgroup = (from x in de.Groups where x.Id == @group.Id select x).First();
 
-                using (IEnumerator<Post> q = (from z in de.Posts where z.groupid == sgroup.Id select z).GetEnumerator())
+                foreach (Post p in from z in de.Posts where z.groupid == sgroup.Id select z)
                 {
-                    while (q.MoveNext())
-                    {
-                        Post p = (Post)q.Current;
-                        var query1 = from y in de.Comments
-                                     where y.postid == p.Id
-                                     select y;
+                    var query1 = from y in de.Comments
+                                 where y.postid == p.Id
+                                 select y;
 
-                        foreach (var item in query1)
-                        {
-                            de.Comments.Remove(item);
-                        }
-                        de.Posts.Remove(p);
+                    foreach (var item in query1)
+                    {
+                        de.Comments.Remove(item);
                     }
+                    de.Posts.Remove(p);
                 }
 
                 IEnumerable<Group_Members> gm = from x in de.Group_Members
